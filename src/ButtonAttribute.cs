@@ -1,0 +1,20 @@
+using System;
+using UnityEngine;
+
+/// <summary>
+/// Several per field are allowed. With no extra arguments, Parameters is an empty array, not null.
+/// </summary>
+[AttributeUsage(AttributeTargets.Field, Inherited = true, AllowMultiple = true)]
+public sealed class ButtonAttribute : PropertyAttribute
+{
+    public string Function { get; private set; }
+    public string Name { get; private set; }
+    public object[] Parameters { get; private set; }
+
+    public ButtonAttribute( string function, string name, params object[] parameters )
+    {
+        Function = function;
+        Name = name;
+        Parameters = parameters;
+    }
+}
