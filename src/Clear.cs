@@ -82,7 +82,7 @@ public class Clear : PopupBase
 
         Singleton<FadeManager>.Instance.BlackOut(0.5f, ()=>
         {
-            StageManager.JumpSelectScene(is_cache_clear:true);
+            StageManager.JumpSelectScene(interstitial:true);
         });
 
         Singleton<SoundManager>.Instance.PlaySe(SoundManager.Se.Decide);

@@ -1,0 +1,20 @@
+// Stand-in for the Google Analytics plug-in: logs each hit it would send.
+using UnityEngine;
+
+public class GoogleAnalyticsV4 : MonoBehaviour
+{
+	public static GoogleAnalyticsV4 instance;
+
+	void Awake()
+	{
+		instance = this;
+	}
+
+	public void StartSession() { Debug.Log("Analytics session start"); }
+	public void StopSession() { Debug.Log("Analytics session stop"); }
+	public void LogScreen(string title) { Debug.Log("Analytics screen " + title); }
+	public void LogEvent(string eventCategory, string eventAction, string eventLabel, long value)
+	{
+		Debug.Log("Analytics event " + eventCategory + "/" + eventAction + "/" + eventLabel + "/" + value);
+	}
+}
