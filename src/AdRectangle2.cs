@@ -94,7 +94,11 @@ public class AdRectangle2 : MonoBehaviour
 
     public static void Hide()
     {
-        // Same requirement as Show. After hiding, a new ad is loaded for the next Show.
+        // Does nothing before Show has set it up. After hiding, a new ad is loaded for the next Show.
+        if (BannerView == null)
+        {
+            return;
+        }
         BannerView.Hide();
 
         AdRequest request = new AdRequest.Builder().Build();

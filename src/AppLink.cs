@@ -49,5 +49,7 @@ public class AppLink : MonoBehaviour
         {
             return;
         }
+
+        Application.OpenURL(url);
     }
 }

@@ -530,6 +530,9 @@ public class Player : MonoBehaviour
 			}
 		}
 
+		//回転.
+		UpdateMoveRotation();
+
 		//画面外.
 		CheckCameraViewport();
 	}
