@@ -17,6 +17,12 @@ public abstract class GameTest : IDisposable
 	protected GameTest()
 	{
 		Console.SetOut(_Log);
+		Restart();
+	}
+
+	// A new run: no objects, no save file, the Init scene next.
+	protected static void Restart()
+	{
 		EditorApplication.ExitPlaymode();
 		File.Delete(Define.SAVE_FILE);
 		GameManager.RetryCount = 0;

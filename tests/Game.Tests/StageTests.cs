@@ -61,7 +61,7 @@ public class StageTests : GameTest
 	{
 		foreach (string cause in new[] { "Wall", "Dossun", "Dead", "left" })
 		{
-			Host.Start();
+			Restart();
 			Play();
 			ClearLog();
 			if (cause == "left") Camera.main.transform.position = new Vector3(20, 0, -10);
