@@ -30,10 +30,12 @@ public abstract class GameTest : IDisposable
 		Host.Start();
 	}
 
+	// A script's exception, which the engine logs and goes on from, fails the test.
 	public void Dispose()
 	{
 		EditorApplication.ExitPlaymode();
 		Console.SetOut(_Out);
+		Assert.DoesNotContain("Error: System.", Logged);
 	}
 
 	protected string Logged { get { return _Log.ToString(); } }

@@ -24,6 +24,7 @@ public class ScreenTests : GameTest
 	[Fact]
 	public void Job02_TopScreen()
 	{
+		AdRectangle2.BannerView = null;
 		Frames(2);
 		Assert.False(FadeManager.Instance.IsTransition);
 		Frames(38);
