@@ -29,10 +29,7 @@ namespace GoogleMobileAds.Api
 		public override string ToString() { return _Name + " " + _Width + "x" + _Height; }
 	}
 
-	public class AdFailedToLoadEventArgs : EventArgs
-	{
-		public string Message { get; set; }
-	}
+	public class AdFailedToLoadEventArgs : EventArgs { }
 
 	public class CustomNativeEventArgs : EventArgs { }
 }
