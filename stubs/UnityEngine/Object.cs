@@ -179,7 +179,7 @@ namespace UnityEngine
 
 		public GameObject gameObject { get { return _GameObject; } }
 		public Transform transform { get { return _GameObject.transform; } }
-		public string tag { get { return _GameObject.tag; } set { _GameObject.tag = value; } }
+		public string tag { get { return _GameObject.tag; } }
 		public override string name { get { return _GameObject.name; } set { _GameObject.name = value; } }
 
 		public T GetComponent<T>() { return _GameObject.GetComponent<T>(); }
