@@ -155,6 +155,8 @@ public static class Host
 		MakeButton("Start", null, top.OnStart);
 		MakeButton("Help", null, () => top.OnHelp(true));
 		MakeButton("HelpClose", null, () => top.OnHelp(false));
+		AppLink link = Make("AppLink", null, typeof(AppLink)).GetComponent<AppLink>();
+		foreach (int type in new[] { 0, 1, 2, 3 }) MakeButton("App", link.gameObject, () => link.OnLink(type));
 	}
 
 	static void BuildSelect()
@@ -213,6 +215,7 @@ public static class Host
 		MakeButton("Next", Make("Footer", clear), canvas.GetComponent<Clear>().OnNextStage);
 		MakeButton("Menu", clear, canvas.GetComponent<Clear>().OnBackMenu);
 		MakeButton("Share", clear, () => canvas.GetComponent<Share>().OnShare(1));
+		foreach (int number in new[] { 1, 2, 3, 4, 6, 7 }) MakeButton("Link", clear, () => canvas.GetComponent<Share>().OnLink(number));
 		GameObject over = Make("GameOver", popup);
 		MakeButton("Retry", over, canvas.GetComponent<GameOver>().OnRetry);
 		foreach (GameObject go in new[] { popup, clear, over }) go.SetActive(false);

@@ -16,12 +16,13 @@ public class ServiceTests : GameTest
 	public void Job18_AppLink()
 	{
 		Boot();
-		AppLink link = new GameObject("AppLink").AddComponent<AppLink>();
 		ClearLog();
-		link.OnLink(0);
+		Host.Click("App", 1);
 		Assert.Contains("OpenURL " + Define.UrlOizako1, Logged);
+		Host.Click("App", 4);
+		Assert.Contains("OpenURL " + Define.UrlOizako4, Logged);
 		ClearLog();
-		link.OnLink(9);
+		Obj("AppLink").GetComponent<AppLink>().OnLink(9);
 		Assert.DoesNotContain("OpenURL", Logged);
 	}
 

@@ -156,8 +156,8 @@ public class StageTests : GameTest
 		Frames(3);
 		Assert.Contains("android.intent.extra.TEXT=1" + Define.SHARE_TWITTER_B + ",", Logged);
 
-		Obj("Canvas").GetComponent<Share>().OnLink(2);
-		Assert.Contains("startActivity Intent(action=android.intent.action.VIEW, data=https://play.google.com/store/apps/details?id=com.example.game2)", Logged);
+		Host.Click("Link", 6);
+		Assert.Contains("startActivity Intent(action=android.intent.action.VIEW, data=https://play.google.com/store/apps/details?id=com.example.game7)", Logged);
 	}
 
 	[Fact]
