@@ -169,6 +169,7 @@ public class SoundManager : Singleton<SoundManager>
 			_BgmFadeTime	 	= time;
 		} else {
 			_CurrentBgm.volume 	= (_DefaultBgmVolume * BgmConfigVolume);
+			_BgmVolFade			= VolumeFade.None;
 		}
 	}
 
@@ -186,7 +187,7 @@ public class SoundManager : Singleton<SoundManager>
                 _BgmVolFade = VolumeFade.Out;
                 _BgmFadeTime = time;
             }
-            else
+            else if (_CurrentBgm)
             {
                 _CurrentBgm.Stop();
             }

@@ -29,6 +29,9 @@ public class ServiceTests : GameTest
 	[Fact]
 	public void Job19_SoundManager()
 	{
+		// Stopping before any BGM has played does nothing.
+		Frames(1);
+		SoundManager.Instance.StopBgm(0f);
 		Boot();
 		SoundManager sound = SoundManager.Instance;
 		AudioSource top = Sources("Bgm")[(int)SoundManager.Bgm.Top];
@@ -45,6 +48,14 @@ public class ServiceTests : GameTest
 		Assert.False(top.isPlaying);
 		sound.ResumeBgm();
 		Assert.True(top.isPlaying);
+
+		// A track started without a fade during a fade-out keeps playing.
+		AudioSource select = Sources("Bgm")[(int)SoundManager.Bgm.Select];
+		sound.StopBgm(0.5f);
+		sound.PlayBgm(SoundManager.Bgm.Select, 0f);
+		Frames(40);
+		Assert.True(select.isPlaying);
+		Assert.Equal(1f, select.volume, 3);
 
 		// Two sources for each SE: a third call finds them busy.
 		Frames(60);
