@@ -65,8 +65,8 @@ public class Suction : MonoBehaviour
 	}
 	public void OnTriggerExit2D(Collider2D collision)
 	{
-		// Any collider leaving ends the pull and puts gravity back to 1.
-		if (_IsAction)
+		// The player leaving ends the pull and puts gravity back to 1.
+		if (_IsAction && collision.tag.Equals(Define.Tag.Player.ToString()))
 		{
 			_IsAction = false;
 			_Rigid.gravityScale = 1;			

@@ -179,6 +179,11 @@ public class StageTests : GameTest
 		Host.Touch("Suction");
 		Frames(10);
 		Assert.True(item.velocity.x < 0);
+		// Another collider leaving does not end the pull.
+		Obj("Suction").SendMessage("OnTriggerExit2D", Obj("Wall").GetComponent<Collider2D>());
+		item.velocity = Vector2.zero;
+		Frames(10);
+		Assert.True(item.velocity.x < 0);
 		Host.Leave("Suction");
 		item.velocity = Vector2.zero;
 		Obj("Wall").transform.position = (player.position + Obj("Suction").transform.position) * 0.5f;
