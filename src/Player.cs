@@ -467,6 +467,7 @@ public class Player : MonoBehaviour
 	private void FinishGoal()
 	{
 		_Update = Utility.Nothing;
+		_Finish = Utility.Nothing;
 		Singleton<GameManager>.Instance.Clear();
 
 		//子画像を非表示. 
