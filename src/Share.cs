@@ -51,6 +51,7 @@ public class Share : MonoBehaviour {
 			//メモリリーク防止
 			uriClass.Dispose();
 			activity.Dispose();
+			unityClass.Dispose();
 
 		}
 		catch (System.Exception)
